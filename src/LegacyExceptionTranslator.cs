@@ -1,0 +1,12 @@
+using System;
+using Dorvevia.TD.Client.Ota.Api;
+using System.Runtime.InteropServices;
+
+namespace Dorvevia.TD.Client.Ota.Core
+{
+    /// <summary>
+    /// This delegate shoulds the foreign exceptions such as COM exceptions to apis target object model exceptions such
+    /// as the ServerException or ConnectionException. The SDK level implementation has factory methods
+    /// </summary>
+    public delegate Exception LegacyExcpetionTranslator(COMException exception);
+}
