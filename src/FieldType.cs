@@ -3,20 +3,12 @@ using System.Collections.Generic;
 using System.Collections;
 
 using Dorvevia.TD.Client.Library;
-using Dorvevia.TD.Client.Library.Logger;
-using Dorvevia.TD.Client.Library.Collections;
 
 using Dorvevia.TD.Client.Ota.Api;
-using Dorvevia.TD.Client.Ota.Api.LowLevel;
-using Dorvevia.TD.Client.Ota.Api.Extensions;
-using Dorvevia.TD.Client.Ota.Api.Generic;
-using Dorvevia.TD.Client.Ota.Api.FieldType;
 using Dorvevia.TD.Client.Ota.Api.FieldValue;
 using Dorvevia.TD.Client.Ota.Api.FieldValue.MultiValue;
 using Dorvevia.TD.Client.Ota.Core.FieldType;
-using Dorvevia.TD.Client.Ota.Core.FieldValue;
 
-using OTAConvert = Dorvevia.TD.Client.Ota.Api.OTAConvert;
 
 namespace Dorvevia.TD.Client.Ota.Core {
 

@@ -1,11 +1,7 @@
 using System;
 using System.Collections.Generic;
 
-using Dorvevia.TD.Client.Library.Logger;
 using Dorvevia.TD.Client.Library;
-using TDAPIOLELib;
-using Dorvevia.TD.Client.Ota.Api.Extensions;
-using Dorvevia.TD.Client.Ota.Api.LowLevel;
 using Dorvevia.TD.Client.Ota.Api;
 namespace Dorvevia.TD.Client.Ota.Core.Extensions {
 	

@@ -1,0 +1,10 @@
+namespace Dorvevia.TD.Client.Ota.Api {
+    // Kinds of value lists; each is only a marker.
+    public interface IHostGroupList { }
+    public interface ISubjectList { }
+
+    /// <summary>
+    /// Data of a legacy module that an extension brings.
+    /// </summary>
+    public interface IExtensionLegacyModuleData { }
+}
