@@ -3,6 +3,13 @@ using System.Collections;
 
 namespace Dorvevia.TD.Client.Ota.QC9 {
     /// <summary>
+    /// The legacy connection to a project.
+    /// </summary>
+    public interface ITDConnection {
+        void set_ClientType(string identification, string key);
+    }
+
+    /// <summary>
     /// The legacy follow-up manager; the library only wraps and releases it.
     /// </summary>
     public interface IFollowUpManager {
