@@ -6,7 +6,6 @@ using Dorvevia.TD.Client.Library;
 using Dorvevia.TD.Client.Ota.Api;
 using Dorvevia.TD.Client.Ota.Data;
 using Dorvevia.TD.Client.Ota.QC9;
-using Wintellect.PowerCollections;
 using IBaseFactory = Dorvevia.TD.Client.Ota.Api.IBaseFactory;
 
 namespace Dorvevia.TD.Client.Ota.Core {

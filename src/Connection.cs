@@ -17,6 +17,7 @@ namespace Dorvevia.TD.Client.Ota.Core {
     /// </summary>
     public class Connection: AggregationSupport<IConnection>, IConnection, ITDConnectedObject {
         private ITDConnection m_tdConnection;
+        private DataEvents m_dataEvents = new DataEvents();
 
         public Connection(ITDConnection tdConnection, IEnumerable<IAggregatedExtension<IConnection>> extensions) {
             m_tdConnection = tdConnection;
@@ -28,6 +29,20 @@ namespace Dorvevia.TD.Client.Ota.Core {
         /// </summary>
         public ITDConnection TDConnection {
             get { return m_tdConnection; }
+        }
+
+        /// <summary>
+        /// Gets the events of this connection's entities.
+        /// </summary>
+        public IDataEvents DataEvents {
+            get { return m_dataEvents; }
+        }
+
+        /// <summary>
+        /// Creates the factory of a child entity type through its registered descriptor.
+        /// </summary>
+        public IFactory<C, P> GetFactory<C, P>() where C : class, IChildEntity<P> where P : class, IParentEntity<C> {
+            return ((IEntityTypeDescriptor<C, P>)EntityTypeManager.GetEntityTypeDescriptor(typeof(C))).CreateFactory(this);
         }
     }
 }

@@ -103,6 +103,10 @@ namespace Dorvevia.TD.Client.Ota.Core {
             get { return ((IFieldProperty)FieldProvider.Adaptee.Property).IsActive; }
         }
 
+        private IFieldProperty Property {
+            get { return (IFieldProperty)FieldProvider.Adaptee.Property; }
+        }
+
         /// <summary>
         /// Creates a new appearance based on a supplied <paramref name="fieldProvider"/>.
         /// </summary>
@@ -125,7 +129,26 @@ namespace Dorvevia.TD.Client.Ota.Core {
         /// Sets field label.
         /// </summary>
         /// <exception cref="NotSupportedException">Read-only field appearance.</exception>
-        public virtual string Label { set { ThrowNotSupported("Label"); } }
+        public virtual string Label { get { return Property.Label; } set { ThrowNotSupported("Label"); } }
+
+        /// <summary>
+        /// Gets the field's edit mask, converted from the legacy mask once.
+        /// </summary>
+        public string EditMask {
+            get {
+                if (m_editMask == null) {
+                    m_editMask = ConvertLegacyMask(Property.EditMask);
+                }
+                return m_editMask;
+            }
+        }
+
+        /// <summary>
+        /// Gets whether the field's values are summed up.
+        /// </summary>
+        public bool IsToSum {
+            get { return Property.IsToSum; }
+        }
         /// <summary>
         /// Gets or sets field page number.
         /// </summary>

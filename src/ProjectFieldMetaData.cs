@@ -218,9 +218,9 @@ namespace Dorvevia.TD.Client.Ota.Core
     /// The base instance rejects writes to these flags; only per-entity subclasses override them to
     /// allow changes.
     /// </summary>
-    public virtual Boolean IsReadOnly { set { ThrowNotSupportedException("IsReadOnly"); } }
-    public virtual Boolean IsRequired { set { ThrowNotSupportedException("IsRequired"); } }
-    public virtual IValueNode List { set { ThrowNotSupportedException("List"); } }
+    public virtual Boolean IsReadOnly { get { return ForceReadOnly || Property.IsReadOnly; } set { ThrowNotSupportedException("IsReadOnly"); } }
+    public virtual Boolean IsRequired { get { return Property.IsRequired; } set { ThrowNotSupportedException("IsRequired"); } }
+    public virtual IValueNode List { get { return m_valueNode; } set { ThrowNotSupportedException("List"); } }
 
     public IFieldMetadata Empty { get { return EmptyFieldMetaData; } }
     public Boolean IsEmpty { get { return Object.ReferenceEquals(this, m_empty); } }
@@ -238,7 +238,13 @@ namespace Dorvevia.TD.Client.Ota.Core
       }
     }
 
-    public virtual Boolean IsVerify { set { ThrowNotSupportedException("IsVerify"); } }
+    public virtual Boolean IsVerify { get { return Property.IsVerify; } set { ThrowNotSupportedException("IsVerify"); } }
+
+    public Int32 Size { get { return Property.Size; } }
+    public Boolean IsMultiValue { get { return Property.IsMultiValue; } }
+    public Boolean IsToSum { get { return Property.IsToSum; } }
+    public Boolean KeepsHistory { get { return Property.KeepsHistory; } }
+    public Boolean CanBeGroupedBy { get { return Property.CanBeGroupedBy; } }
 
     public virtual String IllegalCharacters 
     { 
@@ -255,5 +261,7 @@ namespace Dorvevia.TD.Client.Ota.Core
     #endregion
 
     public ITDField Adaptee { get { return m_adaptee; } }
+
+    private IFieldProperty Property { get { return (IFieldProperty)m_adaptee.Property; } }
   }
 }

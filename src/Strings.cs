@@ -10,6 +10,7 @@ namespace Dorvevia.TD.Client.Ota.Core {
         internal const string NullArgumentError = "The argument {0} of {1} must not be null.";
         internal const string EntityTypeMismatchError = "The entity is of type {0}, while the factory makes {1}.";
         internal const string EntityListMismatchError = "The list holds entities of type {0}, while the factory makes {1}.";
+        internal const string OperationCanceledError = "A listener canceled the operation.";
         internal const string IncompatibleFactoryError = "The configuration belongs to a factory of another entity type.";
     }
 }
