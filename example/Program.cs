@@ -54,6 +54,7 @@ namespace Dorvevia.TD.Client.Ota.Example {
             foreach (IDefect defect in defects.NewList(defects.NewListConfiguration())) {
                 Console.WriteLine("defect {0}", defect.Id);
             }
+            Console.WriteLine("multi-value 'b;a' holds {0}", string.Join(", ", new BaseMultiValue("b;a").Values));
         }
     }
 }

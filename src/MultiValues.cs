@@ -1,6 +1,4 @@
-using Dorvevia.TD.Client.Library.Logger;
 using Dorvevia.TD.Client.Library;
-using TDAPIOLELib;
 using Dorvevia.TD.Client.Ota.Api.FieldValue.MultiValue;
 
 using System.Collections.Generic;

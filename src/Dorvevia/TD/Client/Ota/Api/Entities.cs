@@ -9,6 +9,26 @@ namespace Dorvevia.TD.Client.Ota.Api {
         object Id { get; }
         bool IsDeleted { get; set; }
         IBaseFactory Factory { get; }
+        IEntityEvents Events { get; }
+    }
+
+    /// <summary>
+    /// Handles a change of a field's metadata for one entity.
+    /// </summary>
+    public delegate void MetaDataChangedEventHandler(object sender, IFieldMetadata field);
+
+    /// <summary>
+    /// Events of one entity.
+    /// </summary>
+    public interface IEntityEvents {
+        event MetaDataChangedEventHandler MetaDataChanged;
+    }
+
+    /// <summary>
+    /// The metadata of one entity: its own copy of each field's metadata.
+    /// </summary>
+    public interface IEntityMetadata {
+        IDictionary<string, IFieldMetadata> Fields { get; }
     }
 
     /// <summary>

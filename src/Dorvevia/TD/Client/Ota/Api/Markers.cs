@@ -2,6 +2,16 @@ namespace Dorvevia.TD.Client.Ota.Api {
     // Kinds of value lists; each is only a marker.
     public interface IHostGroupList { }
     public interface ISubjectList { }
+    public interface IGeneralList { }
+    public interface ITestFolderList { }
+    public interface IUserList { }
+    public interface IHostList { }
+    public interface IReleaseList { }
+    public interface IRequirementList { }
+    public interface ITestSetFolderList { }
+    public interface IReqTypeList { }
+    public interface ICycleList { }
+    public interface IBaselineList { }
 
     /// <summary>
     /// The root node of a field's list of values.
