@@ -126,7 +126,7 @@ namespace Dorvevia.TD.Client.Ota.Core {
         }
 
         /// <summary>
-        /// Sets field label.
+        /// Gets or sets field label.
         /// </summary>
         /// <exception cref="NotSupportedException">Read-only field appearance.</exception>
         public virtual string Label { get { return Property.Label; } set { ThrowNotSupported("Label"); } }
