@@ -100,7 +100,7 @@ namespace Dorvevia.TD.Client.Ota.Core {
         /// </summary>
         protected bool IsActive {
             // Reads the live server property on every call; nothing is cached.
-            get { return ((IFieldProperty)FieldProvider.Adaptee.Property).IsActive; }
+            get { return Property.IsActive; }
         }
 
         private IFieldProperty Property {
