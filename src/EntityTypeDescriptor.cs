@@ -48,9 +48,9 @@ namespace Dorvevia.TD.Client.Ota.Core {
         /// <param name="connection">Underlying connection.</param>
         /// <returns>A new factory.</returns>
         IFactory<C> IEntityTypeDescriptor<C>.CreateFactory(IConnection connection) {
-            // The explicit single-type interface still returns a child factory, so both paths
-            // create the same kind of object.
-            return new Factory<C>(connection);
+            // The explicit single-type interface goes through the virtual CreateFactory, so both
+            // paths create the same kind of object.
+            return CreateFactory(connection);
         }
 
         /// <summary>

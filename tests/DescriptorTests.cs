@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using Dorvevia.TD.Client.Library;
 using Dorvevia.TD.Client.Ota.Api;
 using Xunit;
 
@@ -9,6 +10,15 @@ namespace Dorvevia.TD.Client.Ota.Core.Tests {
             public readonly List<Type[]> Runs = new List<Type[]>();
             public void Execute<T>() where T : class, IBaseEntity { Runs.Add(new[] { typeof(T) }); }
             public void Execute<C, P>() where C : class, IChildEntity<P> where P : class, IParentEntity<C> { Runs.Add(new[] { typeof(C), typeof(P) }); }
+        }
+
+        class OwnFactory: Factory<IStep, IRun> {
+            public OwnFactory(IConnection connection) : base(connection) { }
+        }
+
+        class OwnFactoryDescriptor: EntityTypeDescriptorImpl<IStep, IRun, Step> {
+            public OwnFactoryDescriptor() : base(new Noun("Step", "Steps"), "ST_NAME", null, new Type[0]) { }
+            public override IFactory<IStep, IRun> CreateFactory(IConnection connection) { return new OwnFactory(connection); }
         }
 
         [Fact]
@@ -35,7 +45,9 @@ namespace Dorvevia.TD.Client.Ota.Core.Tests {
             IEntityTypeDescriptor<IStep, IRun> descriptor = Project.Steps;
             Assert.IsType<Step>(descriptor.CreateEntity());
             Assert.IsType<Factory<IStep, IRun>>(descriptor.CreateFactory(project.Connection));
-            Assert.IsType<Factory<IStep>>(((IEntityTypeDescriptor<IStep>)descriptor).CreateFactory(project.Connection));
+            Assert.IsType<Factory<IStep, IRun>>(((IEntityTypeDescriptor<IStep>)descriptor).CreateFactory(project.Connection));
+            IEntityTypeDescriptor<IStep> own = new OwnFactoryDescriptor();
+            Assert.IsType<OwnFactory>(own.CreateFactory(project.Connection));
             var factory = project.Connection.GetFactory<IStep, IRun>();
             Assert.Equal(1, Assert.Single(factory.NewList(factory.NewListConfiguration())).Id);
             Assert.IsAssignableFrom<IFilter>(descriptor.CreateFilter(project.Connection));
