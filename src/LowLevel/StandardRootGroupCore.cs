@@ -79,9 +79,9 @@ namespace Dorvevia.TD.Client.Ota.Core.LowLevel
                     BaseList<string> list = new BaseList<string>();
                     List l = m_legacyRootGroup.GroupList();
                     // Walks down through the first group of each level, one field name per level,
-                    // until a level has no GroupList; with grouping by two fields this gives two
-                    // names.
-                    while (l != null)
+                    // until a level has no GroupList or no groups; with grouping by two fields this
+                    // gives two names.
+                    while (l != null && l.Count > 0)
                     {
                         IGroupingItem g = (IGroupingItem)l[1];
                         list.Add(g.FieldName);
