@@ -153,8 +153,19 @@ namespace Dorvevia.TD.Client.Ota.Core
         /// <param name="args"></param>
         void CustomizationRefreshedEvent(object sender, CustomizationRefreshEventArgs args)
         {
-            // The old references are dropped without being disposed or released. Both are fetched
+            // The old wrappers are disposed and the legacy collection released. Both are fetched
             // again on next use.
+            if (null != m_KPITypes)
+            {
+                foreach (ICustomizationKPIType kpiType in m_KPITypes)
+                {
+                    Dorvevia.TD.Client.Library.Utilities.Dispose(kpiType);
+                }
+            }
+            if (null != m_legacyKPITypes)
+            {
+                System.Runtime.InteropServices.Marshal.ReleaseComObject(m_legacyKPITypes);
+            }
             m_legacyKPITypes = null;
             m_KPITypes = null;
         }

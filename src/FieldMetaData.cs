@@ -36,14 +36,15 @@ namespace Dorvevia.TD.Client.Ota.Core
 		}
 
 		/// <summary>
-		/// Takes the starting flag values from the project metadata; also used by Reset to drop
-		/// local changes.
+		/// Takes the starting flag values from the project metadata and lets List read the project
+		/// list again; also used by Reset to drop local changes.
 		/// </summary>
 		private void InitializeFields()
 		{
 			m_isRequired = base.IsRequired;
 			m_isReadOnly = base.IsReadOnly;
 			m_isVerify = base.IsVerify;
+			m_valueNodeInitialized = false;
 		}
 		#endregion //Constructors and finalizers
 

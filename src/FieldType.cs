@@ -99,7 +99,7 @@ namespace Dorvevia.TD.Client.Ota.Core {
         }
 
 		/// <summary>
-		/// Created on first access with no lock.
+		/// Created on first access; when threads race, only the first factory stored is kept.
 		/// </summary>
 		public static IFieldTypeFactory Instance
 		{
@@ -107,7 +107,7 @@ namespace Dorvevia.TD.Client.Ota.Core {
 			{
 				if (m_factory == null)
 				{
-					m_factory = new FieldTypeFactory();
+					System.Threading.Interlocked.CompareExchange(ref m_factory, new FieldTypeFactory(), null);
 				}
 
 				return m_factory;

@@ -3,9 +3,6 @@ using Dorvevia.TD.Client.Library;
 using Dorvevia.TD.Client.Ota.Api;
 using Dorvevia.TD.Client.Ota.QC9;
 
-// FieldTypeFactory.Instance is made on first use without a lock, so tests do not race for it.
-[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
-
 namespace Dorvevia.TD.Client.Ota.Core.Tests {
     // The tests' own entity types, as a library caller registers them.
     public interface IDefect: IBaseEntity { }
