@@ -23,8 +23,8 @@ namespace Dorvevia.TD.Client.Ota.Core {
             ILegacyEntityTypeDescriptor ownerDescLeg = EntityTypeManager.GetLegacyEntityTypeDescriptor(ownerType);
             // The flag comes from CanModifyField, so a true value returns early and leaves the
             // fields editable. Only a false result forces them read-only.
-            bool isAttachColReadOnly = EntityUtilities.Legacy.CanModifyField(owner.Factory.Connection, ownerDescLeg.TableName, ownerDesc.HasAttachmentsFieldName);
-            if (isAttachColReadOnly) {
+            bool canModifyAttachmentsField = EntityUtilities.Legacy.CanModifyField(owner.Factory.Connection, ownerDescLeg.TableName, ownerDesc.HasAttachmentsFieldName);
+            if (canModifyAttachmentsField) {
                 return;
             }
             foreach (KeyValuePair<string, IFieldMetadata> entry in FieldsMetaData) {

@@ -17,9 +17,9 @@ namespace Dorvevia.TD.Client.Ota.Core {
             string classId = string.Format("({0})", AxUtilities.GetClassId(typeof(ITDConnection)).ToString()).ToLower();
             // The class ID is prefixed to the identification, and the MD5 of the UTF-8 bytes is
             // sent along with it.
-            byte[] identificatonAsBytes = System.Text.Encoding.UTF8.GetBytes(classId + identification);
-            var s = FormatterConverterEx.ToSring(System.Security.Cryptography.MD5.Create().ComputeHash(identificatonAsBytes));
-            ((Connection)connection).TDConnection.set_ClientType(identification, s);
+            byte[] identificationAsBytes = System.Text.Encoding.UTF8.GetBytes(classId + identification);
+            var key = FormatterConverterEx.ToString(System.Security.Cryptography.MD5.Create().ComputeHash(identificationAsBytes));
+            ((Connection)connection).TDConnection.set_ClientType(identification, key);
         }
     }
 }

@@ -28,11 +28,11 @@ namespace Dorvevia.TD.Client.Ota.Core {
         private void InitializeProjectFieldsMetaData(QC9.IBaseFactory baseFactory) {
             // Fetch project fields metadata.
             foreach (ITDField item in (QC9.IList)baseFactory.Fields) {                
-                IFieldProperty st_fp = (IFieldProperty)item.Property;
-                if (st_fp != null) {
+                IFieldProperty fieldProperty = (IFieldProperty)item.Property;
+                if (fieldProperty != null) {
                     // Only system fields and active user fields are exposed; inactive user fields
                     // and fields without properties are skipped.
-                    if (st_fp.IsSystem || st_fp.IsActive) {
+                    if (fieldProperty.IsSystem || fieldProperty.IsActive) {
                         m_projectFieldsMetadata.Add(item.Name, new ProjectFieldMetadata(item, this));
                     }
                 }

@@ -77,15 +77,15 @@ namespace Dorvevia.TD.Client.Ota.Core.LowLevel
                 if (m_allFieldNames == null)
                 {
                     BaseList<string> list = new BaseList<string>();
-                    List l = m_legacyRootGroup.GroupList();
+                    List groups = m_legacyRootGroup.GroupList();
                     // Walks down through the first group of each level, one field name per level,
                     // until a level has no GroupList or no groups; with grouping by two fields this
                     // gives two names.
-                    while (l != null && l.Count > 0)
+                    while (groups != null && groups.Count > 0)
                     {
-                        IGroupingItem g = (IGroupingItem)l[1];
-                        list.Add(g.FieldName);
-                        l = g.GroupList; 
+                        IGroupingItem group = (IGroupingItem)groups[1];
+                        list.Add(group.FieldName);
+                        groups = group.GroupList; 
                     }
                     m_allFieldNames = list.AsReadOnly();
                 }

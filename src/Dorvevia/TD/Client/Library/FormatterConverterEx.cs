@@ -8,7 +8,7 @@ namespace Dorvevia.TD.Client.Library {
         /// <summary>
         /// Writes bytes as hexadecimal text, two upper-case digits a byte.
         /// </summary>
-        public static string ToSring(byte[] bytes) {
+        public static string ToString(byte[] bytes) {
             return Convert.ToHexString(bytes);
         }
     }
