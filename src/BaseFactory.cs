@@ -283,7 +283,7 @@ namespace Dorvevia.TD.Client.Ota.Core {
 
         #endregion
 
-        #region IBaseProvider Members
+        #region IBaseFactoryProvider Members
 
         QC9.IBaseFactory IBaseFactoryProvider.Adaptee {
             get { return m_adaptee; }

@@ -11,7 +11,7 @@ namespace Dorvevia.TD.Client.Ota.Core {
     internal class FollowUpManagerProvider: IFollowUpManagerProvider, IDisposable {
         private IFollowUpManager m_followUpAdaptee;
 
-        #region IFollowUpProvider methods
+        #region IFollowUpManagerProvider methods
 
         /// <summary>
         /// Gets the underlying follow-up object.

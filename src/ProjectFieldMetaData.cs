@@ -137,7 +137,7 @@ namespace Dorvevia.TD.Client.Ota.Core
     ITDField ITDFieldProvider.Adaptee { get { return m_adaptee; } }
 #endregion
 
-#region ProjectFieldMeataData instructor
+#region ProjectFieldMetadata constructors
     private IBaseFactory Factory { get { return m_factory; } set { m_factory = value; } }
 
     private static void ThrowNotSupportedException(String propertyName)

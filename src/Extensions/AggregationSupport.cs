@@ -20,7 +20,7 @@ namespace Dorvevia.TD.Client.Ota.Core.Extensions
         protected override E DelegateAsUp<E>() {
             // Without an owner there is nothing to delegate upward to.
             if (m_owner == null)
-                return (E)(object)null;
+                return null;
             return m_owner.As<E>();
         }
 
